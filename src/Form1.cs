@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace testDx2
@@ -17,10 +18,10 @@ namespace testDx2
             InitializeComponent();
 
             //初期化設定
-            Comm.projDir = Application.StartupPath + "\\";
-            // Both paths end in a backslash so file names append directly; datDir depends on
-            // projDir being set first.
-            Comm.datDir = Comm.projDir + "dat\\";
+            Comm.projDir = Application.StartupPath + Path.DirectorySeparatorChar;
+            // Both paths end in the directory separator so file names append directly; datDir
+            // depends on projDir being set first.
+            Comm.datDir = Comm.projDir + "dat" + Path.DirectorySeparatorChar;
             Comm.cWhite = Color.White.ToArgb();
 
         }
