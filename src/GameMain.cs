@@ -66,6 +66,7 @@ namespace testDx2
             }
 
             //生き物をしこたま入れておこう
+            lifeNum = 10;
             int n;
             for (n = 0; n < lifeNum; n++)
             {

@@ -7,7 +7,7 @@ using Xunit;
 namespace testDx2.Tests
 {
     /// <summary>
-    /// GameMain: planting by click, and the life of plants.
+    /// GameMain: planting by click, the life of plants, and creatures.
     /// </summary>
     public class GameMainTests
     {
@@ -141,6 +141,49 @@ namespace testDx2.Tests
                 }
                 // Ages 1 to 4: scale 1.1, 1.0, 1.0, 1.1.
                 Assert.Equal(new[] { 34.1f, 31.0f, 31.0f, 34.1f }, widths);
+            }
+        }
+
+        [Fact]
+        public void TenRedCreaturesAreSeededAndMoveStraightAtLegPowerOver100PxAFrame()
+        {
+            using (Game game = new Game())
+            {
+                Life[] lives = game.Lives;
+                Assert.Equal(10, Array.FindAll(lives, l => l.isLiving == 1).Length);
+                Assert.All(Array.FindAll(lives, l => l.isLiving == 1), l => Assert.Equal(0xFFFF0000, l.color));
+
+                game.gm.MainLoop();     // each picks its heading
+                for (int i = 0; i < 10; i++)
+                {
+                    Assert.Equal(10, lives[i].animaType);
+                    lives[i].x = 320;
+                    lives[i].y = 240;
+                }
+                game.gm.MainLoop();
+                game.gm.MainLoop();
+                for (int i = 0; i < 10; i++)
+                {
+                    Assert.Equal(1.0, Math.Sqrt((lives[i].x - 320) * (lives[i].x - 320) + (lives[i].y - 240) * (lives[i].y - 240)), 3);
+                }
+            }
+        }
+
+        [Fact]
+        public void CreaturesTurnBackAtTheScreensEdges()
+        {
+            using (Game game = new Game())
+            {
+                Life[] lives = game.Lives;
+                lives[0].stage1 = 1;
+                lives[0].x = 640;
+                lives[0].y = 0;
+                lives[0].vx = 0.5f;
+                lives[0].vy = -0.5f;
+                game.gm.DoAnimal(0);
+                Assert.Equal(new[] { -0.5f, 0.5f }, new[] { lives[0].vx, lives[0].vy });
+                game.gm.DoAnimal(0);
+                Assert.Equal(new[] { 639.5f, 0.5f }, new[] { lives[0].x, lives[0].y });
             }
         }
     }
