@@ -57,13 +57,13 @@ namespace testDx2
                         }
 
                         // The body runs at least once per pass so window messages are pumped even
-                        // when not paused; while Comm.nowPause is set, the loop stays here and no
-                        // frame runs.
+                        // when not paused; while Comm.nowPause is set and the form is there, the
+                        // loop stays here and no frame runs.
                         do
                         {
                             System.Threading.Thread.Sleep(0);
                             Application.DoEvents();
-                        } while (Comm.nowPause);
+                        } while (Comm.nowPause && fm.Created);
                     }
                 }
             }

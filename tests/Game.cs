@@ -64,16 +64,25 @@ namespace testDx2.Tests
         }
 
         /// <summary>
+        /// What the screen shows in a rectangle.
+        /// </summary>
+        public static Bitmap Snapshot(Rectangle area)
+        {
+            Bitmap bmp = new Bitmap(area.Width, area.Height);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.CopyFromScreen(area.Location, Point.Empty, area.Size);
+            }
+            return bmp;
+        }
+
+        /// <summary>
         /// The colour on the screen at a point.
         /// </summary>
         public static Color ScreenPixel(Point p)
         {
-            using (Bitmap bmp = new Bitmap(1, 1))
+            using (Bitmap bmp = Snapshot(new Rectangle(p, new Size(1, 1))))
             {
-                using (Graphics g = Graphics.FromImage(bmp))
-                {
-                    g.CopyFromScreen(p, Point.Empty, new Size(1, 1));
-                }
                 return bmp.GetPixel(0, 0);
             }
         }

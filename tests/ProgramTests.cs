@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Threading;
 using Xunit;
 
 namespace testDx2.Tests
@@ -18,19 +19,19 @@ namespace testDx2.Tests
             {
                 try
                 {
-                    string geometry = Game.XDo("getwindowgeometry --shell " + window);
-                    Assert.Contains("WIDTH=640\n", geometry);
-                    Assert.Contains("HEIGHT=464\n", geometry);
-                    Point origin = new Point(Value(geometry, "X"), Value(geometry, "Y"));
-
-                    Assert.Equal(Color.FromArgb(0x00, 0x11, 0x22), Game.ScreenPixel(new Point(origin.X + 600, origin.Y + 440)));
+                    Rectangle client = Client(window);
+                    Assert.Equal(new Size(640, 464), client.Size);
+                    Assert.Equal(Color.FromArgb(0x00, 0x11, 0x22), Game.ScreenPixel(new Point(client.X + 600, client.Y + 440)));
                     // "FPS: n" is written in white at the top left.
                     int white = 0;
-                    for (int x = 0; x < 60; x++)
+                    using (Bitmap corner = Game.Snapshot(new Rectangle(client.Location, new Size(60, 16))))
                     {
-                        for (int y = 0; y < 16; y++)
+                        for (int x = 0; x < 60; x++)
                         {
-                            if (Game.ScreenPixel(new Point(origin.X + x, origin.Y + y)).R > 200) white++;
+                            for (int y = 0; y < 16; y++)
+                            {
+                                if (corner.GetPixel(x, y).R > 200) white++;
+                            }
                         }
                     }
                     Assert.True(white > 20, white + " white pixels");
@@ -42,13 +43,47 @@ namespace testDx2.Tests
             }
         }
 
-        private static int Value(string shell, string name)
+        [Fact]
+        public void ClosingTheWindowEndsTheProgramPausedOrNot()
         {
-            foreach (string line in shell.Split('\n'))
+            foreach (bool paused in new[] { false, true })
             {
-                if (line.StartsWith(name + "=")) return int.Parse(line.Substring(name.Length + 1));
+                string window;
+                using (Process game = Game.Start(out window))
+                {
+                    if (paused)
+                    {
+                        Game.XDo("windowfocus --sync " + window + " key space");
+                        Thread.Sleep(200);
+                        // Paused, the creatures stand still.
+                        byte[] before = Png(Client(window));
+                        Thread.Sleep(500);
+                        Assert.Equal(before, Png(Client(window)));
+                    }
+                    Game.XDo("windowclose " + window);
+                    bool ended = game.WaitForExit(5000);
+                    if (!ended) game.Kill();
+                    Assert.True(ended, paused ? "paused" : "running");
+                }
             }
-            throw new ArgumentException(name);
+        }
+
+        /// <summary>
+        /// The window's client area on the screen.
+        /// </summary>
+        private static Rectangle Client(string window)
+        {
+            string[] lines = Game.XDo("getwindowgeometry --shell " + window).Split('\n');
+            Func<string, int> value = name => int.Parse(Array.Find(lines, l => l.StartsWith(name + "=")).Substring(name.Length + 1));
+            return new Rectangle(value("X"), value("Y"), value("WIDTH"), value("HEIGHT"));
+        }
+
+        private static byte[] Png(Rectangle area)
+        {
+            using (Bitmap bmp = Game.Snapshot(area))
+            {
+                return (byte[])new ImageConverter().ConvertTo(bmp, typeof(byte[]));
+            }
         }
     }
 }
