@@ -70,9 +70,9 @@ namespace testDx2.Tests
                 game.gm.DoPlant(p);
                 Assert.Equal(30, game.Lives[p].lifePoint);
 
-                game.Ground[3, 3] = 10;
+                game.Ground[10, 10] = 10;
                 game.gm.MainLoop();
-                Assert.Equal(11, game.Ground[3, 3]);
+                Assert.Equal(11, game.Ground[10, 10]);
                 Assert.Equal(35, game.Ground[0, 0]);
             }
         }
