@@ -21,19 +21,26 @@ namespace testDx2.Tests
                 {
                     Rectangle client = Client(window);
                     Assert.Equal(new Size(640, 464), client.Size);
-                    Assert.Equal(Color.FromArgb(0x00, 0x11, 0x22), Game.ScreenPixel(new Point(client.X + 600, client.Y + 440)));
-                    // "FPS: n" is written in white at the top left.
-                    int white = 0;
-                    using (Bitmap corner = Game.Snapshot(new Rectangle(client.Location, new Size(60, 16))))
+                    // Dark blue but for the creatures; "FPS: n" is written in white at the top left.
+                    int blue = 0, white = 0;
+                    using (Bitmap frame = Game.Snapshot(client))
                     {
+                        for (int x = 0; x < 640; x += 4)
+                        {
+                            for (int y = 0; y < 464; y += 4)
+                            {
+                                if (frame.GetPixel(x, y) == Color.FromArgb(0x00, 0x11, 0x22)) blue++;
+                            }
+                        }
                         for (int x = 0; x < 60; x++)
                         {
                             for (int y = 0; y < 16; y++)
                             {
-                                if (corner.GetPixel(x, y).R > 200) white++;
+                                if (frame.GetPixel(x, y).B > 200) white++;
                             }
                         }
                     }
+                    Assert.True(blue > 160 * 116 * 9 / 10, blue + " dark blue pixels");
                     Assert.True(white > 20, white + " white pixels");
                 }
                 finally
