@@ -48,16 +48,11 @@ namespace Microsoft.DirectX.DirectInput
         }
 
         /// <summary>
-        /// Left, right and middle button: 0x80 while held, else 0.
+        /// Byte 0 is the left button: 0x80 while held, else 0.
         /// </summary>
         public byte[] GetMouseButtons()
         {
-            return new byte[] { Pressed(MouseButtons.Left), Pressed(MouseButtons.Right), Pressed(MouseButtons.Middle) };
-        }
-
-        private byte Pressed(MouseButtons button)
-        {
-            return (byte)((held & button) != 0 ? 0x80 : 0);
+            return new byte[] { (byte)((held & MouseButtons.Left) != 0 ? 0x80 : 0) };
         }
     }
 }
