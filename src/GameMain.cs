@@ -273,9 +273,9 @@ namespace testDx2
 
             lives[i].vx = 0.0f;
             lives[i].vy = 0.0f;
+            lives[i].sx = lives[oldN].sx;
             if (rnd.Next(20) == 0 && lives[i].sx < 128.0f)
                 lives[i].sx += 16.0f;
-            lives[i].sx = 0.0f;
             lives[i].sy = 0.0f;
             lives[i].age = 0;
             lives[i].stage1 = 0;
@@ -356,9 +356,9 @@ namespace testDx2
             else if (lives[i].age == lives[i].geneSpan && lives[i].lifePoint >= (lives[i].lifeMax / 6))
             {   //産む時期。寿命の半分以下は無理だよ〜
                 int tmp = BornPlant(i);
-                if ((lives[i].lifePoint / 3) > (lives[i].lifeMax) / 2)
+                if ((lives[i].lifePoint * 3) > (lives[i].lifeMax) * 2)
                 {
-                    //今の生命の1/3が最大生命の半分以上なら更にパワーアップはず
+                    //今の生命が最大生命の2/3より多いなら更にパワーアップはず
                     lives[tmp].lifeMax -= 2;	//産みの親が瀕死
                     lives[tmp].lifePoint = lives[tmp].lifeMax;
                     lives[tmp].geneSpan += 1;	//遺伝子レンジの増加

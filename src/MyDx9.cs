@@ -94,6 +94,7 @@ namespace testDx2
         /// </summary>
         public void Dispose()
         {
+            dxFont.Dispose();
             if (dDevice != null)
             {
                 dDevice.Dispose();
@@ -217,9 +218,9 @@ namespace testDx2
                         break;
                     //フラッシュモード。完全に上書きする
                     case BLmode.Flash:
-                        dDevice.RenderState.AlphaBlendOperation = BlendOperation.RevSubtract;
-                        dDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                        dDevice.RenderState.DestinationBlend = Blend.InvSourceAlpha;
+                        dDevice.RenderState.AlphaBlendOperation = BlendOperation.Add;
+                        dDevice.RenderState.SourceBlend = Blend.One;
+                        dDevice.RenderState.DestinationBlend = Blend.Zero;
                         break;
                 }
                 //描画

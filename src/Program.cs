@@ -61,6 +61,13 @@ namespace testDx2
                         // loop stays here and no frame runs.
                         do
                         {
+                            // While paused, the schedule and the FPS window move with the clock, so
+                            // going on runs no missed frames.
+                            if (Comm.nowPause)
+                            {
+                                worktimer += System.Environment.TickCount - (int)nowframe;
+                                nowframe = System.Environment.TickCount;
+                            }
                             System.Threading.Thread.Sleep(0);
                             Application.DoEvents();
                         } while (Comm.nowPause && fm.Created);

@@ -72,6 +72,10 @@ namespace testDx2
                     {
                         lTex.tex.Dispose();
                         lTex.tex = null;
+                        // Freed, it leaves both lists: its name loads anew, and a further
+                        // RemoveTex finds nothing.
+                        texList.RemoveAt(i);
+                        nameList.RemoveAt(i);
                     }
                 }
             }
@@ -111,6 +115,7 @@ namespace testDx2
             { //読み込みが失敗だと**
                 // null means the caller gets no texture; zero sizes must be rejected here or the
                 // loops below never end.
+                bitmap.Dispose();
                 return null;
             }
             // Shifting out trailing zero bits leaves 1 only for a power of two: 32 ends at 1 and
@@ -125,6 +130,7 @@ namespace testDx2
             }
             if (tWidth > 1 || tHeight > 1)
             { //2 の累乗でなければ失敗
+                bitmap.Dispose();
                 return null;
             }
 
@@ -132,6 +138,7 @@ namespace testDx2
             //ここからが本番
             tWidth = bitmap.Width;
             tHeight = bitmap.Height;
+            bitmap.Dispose();
 
             //ファイルから読み込むぞ
             Texture tmpTex;

@@ -298,5 +298,10 @@ namespace Microsoft.DirectX.Direct3D
                 device.canvas.DrawString(text, face, brush, x, y);
             }
         }
+
+        public void Dispose()
+        {
+            face.Dispose();
+        }
     }
 }

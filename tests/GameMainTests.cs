@@ -85,6 +85,8 @@ namespace testDx2.Tests
                 Life[] lives = game.Lives;
                 int p = game.gm.NewPlant(0, 479);
                 lives[p].age = lives[p].geneSpan - 1;
+                // Between a third and two thirds of its lifeMax, a parent bears a child like itself.
+                lives[p].lifePoint = 20;
                 game.gm.DoPlant(p);
 
                 int child = Array.FindIndex(lives, l => l.isLiving == 1 && l.animaType == 0 && l.age == 0);

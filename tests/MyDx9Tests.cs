@@ -1,4 +1,5 @@
 using System.Drawing;
+using Microsoft.DirectX.Direct3D;
 using Xunit;
 
 namespace testDx2.Tests
@@ -49,8 +50,11 @@ namespace testDx2.Tests
             using (Game game = new Game())
             {
                 DX.dx9.DrawFill(0, 100, 50, 50, 0xFFFF0000, BLmode.Normal, 0);
-                DX.dx9.DrawFill(25, 100, 50, 50, 0xFF00FF00, BLmode.Normal, 0);
+                DX.dx9.DrawFill(25, 100, 50, 50, 0xFF00FF00, BLmode.Flash, 0);
                 DX.dx9.Rendering();
+                // Flash overwrites: source × 1 + destination × 0.
+                RenderStates states = DX.dx9.dDevice.RenderState;
+                Assert.Equal(new object[] { BlendOperation.Add, Blend.One, Blend.Zero }, new object[] { states.AlphaBlendOperation, states.SourceBlend, states.DestinationBlend });
                 Assert.Equal(Color.FromArgb(255, 0, 0), Game.ScreenPixel(game.fm.PointToScreen(new Point(10, 120))));
                 Assert.Equal(Color.FromArgb(0, 255, 0), Game.ScreenPixel(game.fm.PointToScreen(new Point(40, 120))));
                 Assert.Equal(0, Game.Field<int>(DX.dx9, "dListN"));

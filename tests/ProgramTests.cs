@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
@@ -73,6 +74,55 @@ namespace testDx2.Tests
                     Assert.True(ended, paused ? "paused" : "running");
                 }
             }
+        }
+
+        [Fact]
+        public void GoingOnAfterAPauseRunsNoMissedFrames()
+        {
+            string window;
+            using (Process game = Game.Start(out window))
+            {
+                try
+                {
+                    Rectangle client = Client(window);
+                    Game.XDo("windowfocus --sync " + window + " key space");
+                    Thread.Sleep(3000);
+                    HashSet<Point> paused = Red(client);
+                    int before = paused.Count;
+                    // Going on for 300 ms, about 18 frames, moves a creature some 9 px, so much of
+                    // it stays where it stood; running the missed frames as fast as they go would
+                    // take it further.
+                    Game.XDo("key space");
+                    Thread.Sleep(300);
+                    Game.XDo("key space");
+                    Thread.Sleep(100);
+                    paused.IntersectWith(Red(client));
+                    Assert.True(paused.Count > before / 3, paused.Count + " of " + before + " red pixels stayed");
+                }
+                finally
+                {
+                    game.Kill();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every other pixel in each direction that is creature red.
+        /// </summary>
+        private static HashSet<Point> Red(Rectangle area)
+        {
+            HashSet<Point> red = new HashSet<Point>();
+            using (Bitmap frame = Game.Snapshot(area))
+            {
+                for (int x = 0; x < area.Width; x += 2)
+                {
+                    for (int y = 0; y < area.Height; y += 2)
+                    {
+                        if (frame.GetPixel(x, y) == Color.FromArgb(255, 0, 0)) red.Add(new Point(x, y));
+                    }
+                }
+            }
+            return red;
         }
 
         /// <summary>

@@ -24,6 +24,12 @@ namespace testDx2.Tests
                 Assert.NotNull(tex.tex);
                 DX.tm9.RemoveTex(tex);
                 Assert.Null(tex.tex);
+
+                // Freed, the name loads anew, and removing the freed one again changes nothing.
+                LinTex again = DX.tm9.LoadTex(file);
+                Assert.NotNull(again.tex);
+                DX.tm9.RemoveTex(tex);
+                Assert.Equal(1, again.linkNum);
             }
         }
 
