@@ -264,12 +264,12 @@ namespace testDx2
             // Next(51) is 0–50, so the child lands within ±25 px of its parent; off-screen results
             // move within 25 px of that edge, e.g. x 0–25 or 614–639.
             lives[i].x = (int)lives[oldN].x - 25 + rnd.Next(51);
-            if (lives[i].x < 0.0f) lives[i].x = (float)rnd.Next(26);
-            else if (lives[i].x >= 640.0f) lives[i].x = (float)(639 - rnd.Next(26));
+            if (lives[i].x < 0.0f) lives[i].x = rnd.Next(26);
+            else if (lives[i].x >= 640.0f) lives[i].x = 639 - rnd.Next(26);
 
             lives[i].y = (int)lives[oldN].y - 25 + rnd.Next(51);
-            if (lives[i].y < 0.0f) lives[i].y = (float)rnd.Next(26);
-            else if (lives[i].y >= 480.0f) lives[i].y = (float)(479 - rnd.Next(26));
+            if (lives[i].y < 0.0f) lives[i].y = rnd.Next(26);
+            else if (lives[i].y >= 480.0f) lives[i].y = 479 - rnd.Next(26);
 
             lives[i].vx = 0.0f;
             lives[i].vy = 0.0f;
@@ -301,7 +301,7 @@ namespace testDx2
             // Subtracting from the packed ARGB value mostly lowers the blue byte: 0xFFFFFFFF − 100
             // = 0xFFFFFF9B; larger drops borrow into green.
             if (rnd.Next(25) == 0)
-                lives[i].color = (uint)(lives[oldN].color - 100);
+                lives[i].color = lives[oldN].color - 100;
             else lives[i].color = (uint)(lives[oldN].color - rnd.Next(3));
             lives[i].isRest = 0;
             lives[i].lazy = 0;
@@ -404,7 +404,7 @@ namespace testDx2
             if (lives[i].stage1 == 0)
             {   //まだ移動してない
                 lives[i].stage1 = 1;
-                float tmp = (float)lives[i].legPower / 100.0f;
+                float tmp = lives[i].legPower / 100.0f;
                 double rd = rnd.NextDouble();
 
                 lives[i].vx = (float) (tmp * Math.Cos(rd * 6.28));      //足の強さにより移動量、移動方向はランダム

@@ -93,7 +93,7 @@ namespace testDx2
             {
                 // Exact string match, so the same file under another path spelling loads again.
                 // Every hit adds a link, so each LoadTex needs its own RemoveTex.
-                if (fname == (String)nameList[i])
+                if (fname == nameList[i])
                 {
                     texList[i].linkNum++;
                     return texList[i];
