@@ -349,27 +349,27 @@ namespace testDx2
                 lives[i].lifePoint--;
                 if (rnd.Next(30) == 0)
                 {
-                    int tmp = BornPlant(i);
-                    lives[tmp].lifetime += 2;
+                    int child = BornPlant(i);
+                    lives[child].lifetime += 2;
                 }
             }
             else if (lives[i].age == lives[i].geneSpan && lives[i].lifePoint >= (lives[i].lifeMax / 6))
             {   //産む時期。寿命の半分以下は無理だよ〜
-                int tmp = BornPlant(i);
+                int child = BornPlant(i);
                 if ((lives[i].lifePoint * 3) > (lives[i].lifeMax) * 2)
                 {
                     //今の生命が最大生命の2/3より多いなら更にパワーアップはず
-                    lives[tmp].lifeMax -= 2;	//産みの親が瀕死
-                    lives[tmp].lifePoint = lives[tmp].lifeMax;
-                    lives[tmp].geneSpan += 1;	//遺伝子レンジの増加
-                    lives[tmp].lifetime += 2;
+                    lives[child].lifeMax -= 2;	//産みの親が瀕死
+                    lives[child].lifePoint = lives[child].lifeMax;
+                    lives[child].geneSpan += 1;	//遺伝子レンジの増加
+                    lives[child].lifetime += 2;
                 }
                 else if (lives[i].lifePoint < (lives[i].lifeMax / 3))
                 {
                     //今の生命が最大生命の1/3未満なら産まれる子供も弱いはず
-                    lives[tmp].lifeMax += 3;
-                    lives[tmp].geneSpan -= 2;
-                    lives[tmp].lifetime -= 2;
+                    lives[child].lifeMax += 3;
+                    lives[child].geneSpan -= 2;
+                    lives[child].lifetime -= 2;
                 }
 
 
@@ -404,11 +404,11 @@ namespace testDx2
             if (lives[i].stage1 == 0)
             {   //まだ移動してない
                 lives[i].stage1 = 1;
-                float tmp = lives[i].legPower / 100.0f;
+                float speed = lives[i].legPower / 100.0f;
                 double rd = rnd.NextDouble();
 
-                lives[i].vx = (float) (tmp * Math.Cos(rd * 6.28));      //足の強さにより移動量、移動方向はランダム
-                lives[i].vy = (float) (tmp * Math.Sin(rd * 6.28));
+                lives[i].vx = (float) (speed * Math.Cos(rd * 6.28));      //足の強さにより移動量、移動方向はランダム
+                lives[i].vy = (float) (speed * Math.Sin(rd * 6.28));
             }
             else if (lives[i].stage1 == 1)
             {   //移動中
